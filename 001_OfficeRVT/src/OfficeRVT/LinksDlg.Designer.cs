@@ -171,6 +171,21 @@ namespace OfficeRVT
                 }
                 _i++;
             }
+            PathDlg dlg = new PathDlg(String.IsNullOrEmpty(str_shortPath) ? "" : System.IO.Path.GetDirectoryName(str_shortPath));
+            if (dlg.ShowDialog() == DialogResult.OK && dlg.str_newPath != "") {
+                for (_i = 0; _i < count; _i++) {
+                    aLink = (LinkItem)listView1.SelectedItems[_i].Tag;
+                    if (String.IsNullOrEmpty(aLink.resolvedPath)) {
+                        continue;
+                    }
+                    AddIn1.SetPath(m_uidoc.Document, aLink, System.IO.Path.Combine(dlg.str_newPath, System.IO.Path.GetFileName(aLink.resolvedPath)), dlg.b_update);
+                    listView1.SelectedItems[_i].Text = aLink.source;
+                    listView1.SelectedItems[_i].SubItems[1].Text = aLink.details;
+                    SetStatus(listView1.SelectedIndices[_i], aLink.status);
+                }
+            }
+            dlg.Dispose();
+            listView1.Enabled = true;
         }
 
         private void Dlg_Resize(object sender, EventArgs e)

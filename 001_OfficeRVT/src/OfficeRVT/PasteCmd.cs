@@ -5,8 +5,12 @@
  * clamped to the widths Revit allows for the default text note type.
  */
 #region Namespaces
+using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
+using System.Windows.Forms;
 
 using System.Security;
 
@@ -24,6 +28,21 @@ namespace OfficeRVT
     [Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
     public partial class PasteCmd : IExternalCommand
         {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+            {
+            PeltaviaUtils.Init(commandData);
+            string str_text = Clipboard.GetText();
+            if (String.IsNullOrEmpty(str_text))
+                {
+                TaskDialog.Show("Paste", "The clipboard holds no text to paste.");
+                return Result.Cancelled;
+                }
+            LinkData data = new LinkData();
+            data.str_content = str_text;
+            data.str_kind = str_text.Contains("\t") ? "Table" : "Text";
+            return AddIn1.PasteWithDialog(commandData.Application.ActiveUIDocument, data, null);
+            }
+
         //this method is used for debugging puposes only
         public void testPerformance(UIDocument uidoc)
             {
@@ -79,11 +98,84 @@ namespace OfficeRVT
         }
 
     [Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
-    public partial class PasteFileCmd : IExternalCommand {}
+    public partial class PasteFileCmd : IExternalCommand
+        {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+            {
+            PeltaviaUtils.Init(commandData);
+            OpenFileDialog ofd = new OpenFileDialog();
+            ofd.Title = "Paste from file";
+            ofd.Filter = "Text files (*.txt;*.csv;*.tsv)|*.txt;*.csv;*.tsv";
+            if (ofd.ShowDialog() != DialogResult.OK)
+                return Result.Cancelled;
+            LinkData data = new LinkData();
+            data.SetSource(ofd.FileName);
+            data.l_time = LinkData.FileTime(ofd.FileName);
+            data.str_content = File.ReadAllText(ofd.FileName);
+            data.str_kind = data.str_content.Contains("\t") ? "Table" : "Text";
+            return AddIn1.PasteWithDialog(commandData.Application.ActiveUIDocument, data, null);
+            }
+        }
 
     [Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
-    public partial class PasteEmfCmd : IExternalCommand {}
+    public partial class PasteEmfCmd : IExternalCommand
+        {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+            {
+            PeltaviaUtils.Init(commandData);
+            UIDocument uidoc = commandData.Application.ActiveUIDocument;
+            // An enhanced metafile where Windows gives one, else the picture the clipboard holds.
+            Image img = Clipboard.GetData(DataFormats.EnhancedMetafile) as Image ?? Clipboard.GetImage();
+            if (img == null)
+                {
+                TaskDialog.Show("Paste picture", "The clipboard holds no picture to paste.");
+                return Result.Cancelled;
+                }
+            LinkData data = new LinkData();
+            data.str_kind = "Image";
+            data.str_content = Path.Combine(Path.GetTempPath(), "OfficeRVT_" + Guid.NewGuid().ToString("N") + ".png");
+            img.Save(data.str_content, ImageFormat.Png);
+            unsafe
+                {
+                data.options = RvtExport.OptionsToJson(RvtExport.ps_settings);
+                }
+            try
+                {
+                XYZ origin = uidoc.Selection.PickPoint("Pick the picture's top-left point");
+                data.d_x = origin.X;
+                data.d_y = origin.Y;
+                }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+                {
+                return Result.Cancelled;
+                }
+            Transaction t = new Transaction(uidoc.Document, "OfficeRVT Paste picture");
+            t.Start();
+            AddIn1.Draw(uidoc.Document, data, null);
+            t.Commit();
+            return Result.Succeeded;
+            }
+        }
 
     [Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
-    public partial class InsertPDFCmd : IExternalCommand {}
+    public partial class InsertPDFCmd : IExternalCommand
+        {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+            {
+            PeltaviaUtils.Init(commandData);
+            LinkData data = new LinkData();
+            data.str_kind = "PDF";
+            return PdfWithDialog(commandData.Application.ActiveUIDocument, data, null);
+            }
+
+        public static unsafe Result PdfWithDialog(UIDocument uidoc, LinkData data, Group old)
+            {
+            RTF_SETTINGS set = data.options == null ? *RvtExport.ps_settings : RvtExport.OptionsFromJson(data.options);
+            using (PDFDlg dlg = new PDFDlg())
+                {
+                dlg.SetValues(&set, data, old != null);
+                return AddIn1.RunDialog(uidoc, data, old, &set, dlg, r => { if (r == DialogResult.Yes) dlg.b_originPicked = true; });
+                }
+            }
+        }
     }

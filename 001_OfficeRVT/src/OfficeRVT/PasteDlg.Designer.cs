@@ -62,6 +62,7 @@ namespace OfficeRVT
             this.btnPickOrigin.TabIndex = 4;
             this.btnPickOrigin.Text = "Origin";
             this.btnPickOrigin.UseVisualStyleBackColor = true;
+            this.btnPickOrigin.Click += new System.EventHandler(this.btnOrigin_Click);
             this.btnPickOrigin.KeyDown += new System.Windows.Forms.KeyEventHandler(this.btnOrigin_KeyDown);
             // 
             // btnPickWidth
@@ -72,6 +73,7 @@ namespace OfficeRVT
             this.btnPickWidth.TabIndex = 4;
             this.btnPickWidth.Text = "Scale";
             this.btnPickWidth.UseVisualStyleBackColor = true;
+            this.btnPickWidth.Click += new System.EventHandler(this.btnScale_Click);
             this.btnPickWidth.KeyDown += new System.Windows.Forms.KeyEventHandler(this.btnScale_KeyDown);
             // 
             // btnFinish
@@ -117,6 +119,7 @@ namespace OfficeRVT
             this.btnPickColumns.Text = "Define...";
             this.toolTip.SetToolTip(this.btnPickColumns, "Define comma separated column widths in millimeters");
             this.btnPickColumns.UseVisualStyleBackColor = true;
+            this.btnPickColumns.Click += new System.EventHandler(this.btnColumns_Click);
             this.btnPickColumns.KeyDown += new System.Windows.Forms.KeyEventHandler(this.btnColumns_KeyDown);
             // 
             // btnRedraw

@@ -110,6 +110,7 @@ namespace OfficeRVT
             this.btnTo.TabIndex = 3;
             this.btnTo.Text = "Select...";
             this.btnTo.UseVisualStyleBackColor = true;
+            this.btnTo.Click += new System.EventHandler(this.btnTo_Click);
             // 
             // btnApply
             // 
@@ -189,6 +190,27 @@ namespace OfficeRVT
             FolderBrowserDialog fbd = new FolderBrowserDialog();
             fbd.SelectedPath = this.txtFrom.Text;
             fbd.ShowDialog();
+            }
+
+        /// <summary>
+        /// Fills the new-path box from a folder browser.
+        /// </summary>
+        private void btnTo_Click(object sender, EventArgs e)
+            {
+            FolderBrowserDialog fbd = new FolderBrowserDialog();
+            fbd.SelectedPath = this.txtTo.Text;
+            if (fbd.ShowDialog() == DialogResult.OK)
+                this.txtTo.Text = fbd.SelectedPath;
+            }
+
+        public string str_newPath
+            {
+            get { return this.txtTo.Text; }
+            }
+
+        public bool b_update
+            {
+            get { return this.tglUpdate.Checked; }
             }
 
         }

@@ -26,6 +26,18 @@ namespace OfficeRVT
 
     public partial class SettingsCmd : IExternalCommand
         {
+        public Autodesk.Revit.UI.Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+            {
+            PeltaviaUtils.Init(commandData);
+            using (SettingsDlg dlg = new SettingsDlg(false))
+                {
+                if (dlg.ShowDialog() != DialogResult.OK)
+                    return Autodesk.Revit.UI.Result.Cancelled;
+                }
+            VerifyScales();
+            return Autodesk.Revit.UI.Result.Succeeded;
+            }
+
         /// <summary>
         /// checks whether the value for a favorite scale matches calculated values
         /// </summary>
@@ -42,6 +54,9 @@ namespace OfficeRVT
                 if (item.str_name == "2 Points")
                     continue;
 
+                b_range = false;
+                b_small = false;
+                b_large = false;
                 int n = 0;
                 double minVal = 0;
                 double maxVal = 0;
@@ -80,6 +95,12 @@ namespace OfficeRVT
                 msg = "";
                 if (b_range || b_small || b_large)
                     msg += "Please check \"" + item.str_name + "\" entry. ";
+                if (b_range)
+                    msg += "Its text sizes don't follow one scale. ";
+                if (b_small || b_large)
+                    msg += "Its scale is too " + (b_small ? "small" : "large") + " for its text sizes.";
+                if (msg != "")
+                    TaskDialog.Show("OfficeRVT scales", msg);
                 }
             }
         }

@@ -152,6 +152,7 @@ namespace OfficeRVT
             i_currRow = 0;
             b_init = false;
             b_loaded = false;
+            SetValues();
         }
 
         /// <summary>

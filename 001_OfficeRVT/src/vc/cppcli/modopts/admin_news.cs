@@ -80,6 +80,42 @@ namespace OfficeRVT
       this.b_cancelled = true;
     }
 
+    private void InitializeComponent()
+    {
+      this.progressBar = new System.Windows.Forms.ProgressBar();
+      this.btnCancel = new System.Windows.Forms.Button();
+      this.SuspendLayout();
+      // 
+      // progressBar
+      // 
+      this.progressBar.Location = new System.Drawing.Point(12, 12);
+      this.progressBar.Name = "progressBar";
+      this.progressBar.Size = new System.Drawing.Size(300, 23);
+      this.progressBar.TabIndex = 0;
+      // 
+      // btnCancel
+      // 
+      this.btnCancel.Location = new System.Drawing.Point(237, 45);
+      this.btnCancel.Name = "btnCancel";
+      this.btnCancel.Size = new System.Drawing.Size(75, 23);
+      this.btnCancel.TabIndex = 1;
+      this.btnCancel.Text = "Cancel";
+      this.btnCancel.UseVisualStyleBackColor = true;
+      this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
+      // 
+      // ProgressDlg
+      // 
+      this.ClientSize = new System.Drawing.Size(324, 80);
+      this.Controls.Add(this.progressBar);
+      this.Controls.Add(this.btnCancel);
+      this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+      this.Name = "ProgressDlg";
+      this.ShowInTaskbar = false;
+      this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+      this.Text = "Pasting...";
+      this.ResumeLayout(false);
+    }
+
     protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
       if (disposing)
@@ -325,6 +361,25 @@ public class PeltaviaUtils
     PeltaviaUtils.ActiveView = cmdData.Application.ActiveUIDocument.ActiveGraphicalView;
     PeltaviaUtils.CurrView = PeltaviaUtils.ActiveView;
     PeltaviaUtils.RevitHandle = cmdData.Application.MainWindowHandle;
+    RvtExport.ptcSettingsReadAll();
+  }
+
+  // No licence can be activated (ManageLicense), so this build always runs on the demo licence.
+  [return: MarshalAs(UnmanagedType.U1)]
+  public static bool IsDemoLicense()
+  {
+    return true;
+  }
+
+  public static int ManageLicense()
+  {
+    TaskDialog.Show("OfficeRVT licence", "No licence can be activated. OfficeRVT runs with the demo licence, which masks part of the pasted text.");
+    return 0;
+  }
+
+  public static void HelpAbout()
+  {
+    TaskDialog.Show("About OfficeRVT", "OfficeRVT " + Assembly.GetExecutingAssembly().GetName().Version + "\nLicence: " + (IsDemoLicense() ? "demo licence" : "licensed"));
   }
 
   public static void SetCurrView(long id)
