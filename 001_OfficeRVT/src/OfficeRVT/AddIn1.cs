@@ -104,6 +104,9 @@ namespace OfficeRVT
             t.Start();
             while (true)
                 {
+                dlg.DialogResult = DialogResult.None;
+                (dlg as PasteDlg)?.EnableDisableItems();
+                (dlg as PDFDlg)?.EnableDisableItems();
                 DialogResult res = dlg.ShowDialog();
                 (dlg as PDFDlg)?.GetValues(data);
                 data.options = RvtExport.OptionsToJson(ps_set);

@@ -264,7 +264,7 @@ namespace OfficeRVT
                 data.d_width = 0;
             }
 
-        private void EnableDisableItems()
+        public void EnableDisableItems()
             {
             bool b_source = this.txtSource.Text != "";
             this.btnFinish.Enabled = b_source && b_originPicked;

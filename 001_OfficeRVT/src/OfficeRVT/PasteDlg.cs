@@ -137,7 +137,7 @@ namespace OfficeRVT
             EnableDisableItems();
             }
 
-        private void EnableDisableItems()
+        public void EnableDisableItems()
             {
             b_2points = this.optScale.SelectedIndex >= 0 && this.optScale.Items[this.optScale.SelectedIndex].ToString() == "2 Points";
             this.tglRepeatHeader.Enabled = this.tglSplitToColumns.Checked;

@@ -191,7 +191,7 @@ public static unsafe class RvtExport
   {
     JObject jo = new JObject();
     object boxed = *ps;
-    foreach (FieldInfo fi in typeof(RTF_SETTINGS).GetFields())
+    foreach (FieldInfo fi in typeof(RTF_SETTINGS).GetFields(BindingFlags.Public | BindingFlags.Instance))
       if (fi.FieldType == typeof(int))
         jo[fi.Name] = (int) fi.GetValue(boxed);
     jo["str_scale"] = new string(ps->str_scale);
@@ -206,7 +206,7 @@ public static unsafe class RvtExport
   {
     jo = jo ?? new JObject();
     object boxed = new RTF_SETTINGS { j_headerRows = 1, j_resolution = 150, b_link = 1, b_updateAuto = 1, b_saveOnExit = 1 };
-    foreach (FieldInfo fi in typeof(RTF_SETTINGS).GetFields())
+    foreach (FieldInfo fi in typeof(RTF_SETTINGS).GetFields(BindingFlags.Public | BindingFlags.Instance))
       if (fi.FieldType == typeof(int) && jo[fi.Name] != null)
         fi.SetValue(boxed, (int) jo[fi.Name]);
     RTF_SETTINGS set = (RTF_SETTINGS) boxed;
