@@ -52,7 +52,6 @@ namespace OfficeRVT
             this.listView1.Location = new System.Drawing.Point(12, 12);
             this.listView1.Name = "listView1";
             this.listView1.Size = new System.Drawing.Size(660, 300);
-            this.listView1.TabIndex = 0;
             this.listView1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             this.listView1.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { this.SourceCol, this.DescrCol, this.StatusCol });
             this.listView1.FullRowSelect = true;
@@ -85,9 +84,7 @@ namespace OfficeRVT
             this.btnFit.Location = new System.Drawing.Point(12, 324);
             this.btnFit.Name = "btnFit";
             this.btnFit.Size = new System.Drawing.Size(70, 23);
-            this.btnFit.TabIndex = 1;
             this.btnFit.Text = "Fit";
-            this.btnFit.UseVisualStyleBackColor = true;
             this.btnFit.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.btnFit.Click += new System.EventHandler(this.btnFit_Click);
             // 
@@ -96,9 +93,7 @@ namespace OfficeRVT
             this.btnManage.Location = new System.Drawing.Point(86, 324);
             this.btnManage.Name = "btnManage";
             this.btnManage.Size = new System.Drawing.Size(70, 23);
-            this.btnManage.TabIndex = 2;
             this.btnManage.Text = "Manage";
-            this.btnManage.UseVisualStyleBackColor = true;
             this.btnManage.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.btnManage.Click += new System.EventHandler(this.btnManage_Click);
             // 
@@ -107,9 +102,7 @@ namespace OfficeRVT
             this.btnEdit.Location = new System.Drawing.Point(160, 324);
             this.btnEdit.Name = "btnEdit";
             this.btnEdit.Size = new System.Drawing.Size(70, 23);
-            this.btnEdit.TabIndex = 3;
             this.btnEdit.Text = "Edit";
-            this.btnEdit.UseVisualStyleBackColor = true;
             this.btnEdit.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.btnEdit.Click += new System.EventHandler(this.btnEdit_Click);
             // 
@@ -118,9 +111,7 @@ namespace OfficeRVT
             this.btnFolder.Location = new System.Drawing.Point(234, 324);
             this.btnFolder.Name = "btnFolder";
             this.btnFolder.Size = new System.Drawing.Size(70, 23);
-            this.btnFolder.TabIndex = 4;
             this.btnFolder.Text = "Folder";
-            this.btnFolder.UseVisualStyleBackColor = true;
             this.btnFolder.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.btnFolder.Click += new System.EventHandler(this.btnFolder_Click);
             // 
@@ -129,9 +120,7 @@ namespace OfficeRVT
             this.btnPath.Location = new System.Drawing.Point(308, 324);
             this.btnPath.Name = "btnPath";
             this.btnPath.Size = new System.Drawing.Size(70, 23);
-            this.btnPath.TabIndex = 5;
             this.btnPath.Text = "Path";
-            this.btnPath.UseVisualStyleBackColor = true;
             this.btnPath.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.btnPath.Click += new System.EventHandler(this.btnPath_Click);
             // 
@@ -140,9 +129,7 @@ namespace OfficeRVT
             this.btnUpdate.Location = new System.Drawing.Point(382, 324);
             this.btnUpdate.Name = "btnUpdate";
             this.btnUpdate.Size = new System.Drawing.Size(70, 23);
-            this.btnUpdate.TabIndex = 6;
             this.btnUpdate.Text = "Update";
-            this.btnUpdate.UseVisualStyleBackColor = true;
             this.btnUpdate.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.btnUpdate.Click += new System.EventHandler(this.btnUpdate_Click);
             // 
@@ -151,9 +138,7 @@ namespace OfficeRVT
             this.btnCheck.Location = new System.Drawing.Point(456, 324);
             this.btnCheck.Name = "btnCheck";
             this.btnCheck.Size = new System.Drawing.Size(70, 23);
-            this.btnCheck.TabIndex = 7;
             this.btnCheck.Text = "Check";
-            this.btnCheck.UseVisualStyleBackColor = true;
             this.btnCheck.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.btnCheck.Click += new System.EventHandler(this.btnCheck_Click);
             // 
@@ -162,9 +147,7 @@ namespace OfficeRVT
             this.btnDelete.Location = new System.Drawing.Point(530, 324);
             this.btnDelete.Name = "btnDelete";
             this.btnDelete.Size = new System.Drawing.Size(70, 23);
-            this.btnDelete.TabIndex = 8;
             this.btnDelete.Text = "Delete";
-            this.btnDelete.UseVisualStyleBackColor = true;
             this.btnDelete.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
             // 
@@ -173,9 +156,7 @@ namespace OfficeRVT
             this.btnClose.Location = new System.Drawing.Point(604, 324);
             this.btnClose.Name = "btnClose";
             this.btnClose.Size = new System.Drawing.Size(70, 23);
-            this.btnClose.TabIndex = 9;
             this.btnClose.Text = "Close";
-            this.btnClose.UseVisualStyleBackColor = true;
             this.btnClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             // 

@@ -34,7 +34,6 @@ namespace OfficeRVT
             this.lblSource.Location = new System.Drawing.Point(12, 12);
             this.lblSource.Name = "lblSource";
             this.lblSource.Size = new System.Drawing.Size(300, 23);
-            this.lblSource.TabIndex = 0;
             this.lblSource.Text = "(no file chosen)";
             this.lblSource.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.lblSource.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
@@ -44,9 +43,7 @@ namespace OfficeRVT
             this.btnSelect.Location = new System.Drawing.Point(318, 12);
             this.btnSelect.Name = "btnSelect";
             this.btnSelect.Size = new System.Drawing.Size(75, 23);
-            this.btnSelect.TabIndex = 1;
             this.btnSelect.Text = "Select...";
-            this.btnSelect.UseVisualStyleBackColor = true;
             this.btnSelect.Click += new System.EventHandler(this.btnSelect_Click);
             // 
             // txtSource
@@ -54,7 +51,6 @@ namespace OfficeRVT
             this.txtSource.Location = new System.Drawing.Point(12, 12);
             this.txtSource.Name = "txtSource";
             this.txtSource.Size = new System.Drawing.Size(300, 20);
-            this.txtSource.TabIndex = 2;
             this.txtSource.Visible = false;
             // 
             // lblPages
@@ -62,7 +58,6 @@ namespace OfficeRVT
             this.lblPages.Location = new System.Drawing.Point(12, 47);
             this.lblPages.Name = "lblPages";
             this.lblPages.Size = new System.Drawing.Size(85, 13);
-            this.lblPages.TabIndex = 3;
             this.lblPages.Text = "Pages:";
             // 
             // txtPages
@@ -70,7 +65,6 @@ namespace OfficeRVT
             this.txtPages.Location = new System.Drawing.Point(110, 44);
             this.txtPages.Name = "txtPages";
             this.txtPages.Size = new System.Drawing.Size(120, 20);
-            this.txtPages.TabIndex = 4;
             this.toolTip.SetToolTip(this.txtPages, "Pages such as 1,3-5; empty for every page");
             this.txtPages.TextChanged += new System.EventHandler(this.OnSomethingChanged);
             this.txtPages.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.Num_KeyPress);
@@ -80,7 +74,6 @@ namespace OfficeRVT
             this.lblResolution.Location = new System.Drawing.Point(12, 75);
             this.lblResolution.Name = "lblResolution";
             this.lblResolution.Size = new System.Drawing.Size(85, 13);
-            this.lblResolution.TabIndex = 5;
             this.lblResolution.Text = "Resolution (dpi):";
             // 
             // optResolution
@@ -88,7 +81,6 @@ namespace OfficeRVT
             this.optResolution.Location = new System.Drawing.Point(110, 72);
             this.optResolution.Name = "optResolution";
             this.optResolution.Size = new System.Drawing.Size(120, 21);
-            this.optResolution.TabIndex = 6;
             this.optResolution.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.optResolution.Items.AddRange(new object[] { "72", "150", "300", "600" });
             this.optResolution.SelectedIndexChanged += new System.EventHandler(this.OnSomethingChanged);
@@ -98,7 +90,6 @@ namespace OfficeRVT
             this.lblRefType.Location = new System.Drawing.Point(12, 103);
             this.lblRefType.Name = "lblRefType";
             this.lblRefType.Size = new System.Drawing.Size(85, 13);
-            this.lblRefType.TabIndex = 7;
             this.lblRefType.Text = "Reference:";
             // 
             // optRefType
@@ -106,7 +97,6 @@ namespace OfficeRVT
             this.optRefType.Location = new System.Drawing.Point(110, 100);
             this.optRefType.Name = "optRefType";
             this.optRefType.Size = new System.Drawing.Size(120, 21);
-            this.optRefType.TabIndex = 8;
             this.optRefType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.optRefType.Items.AddRange(new object[] { "Import", "Link" });
             this.optRefType.SelectedIndexChanged += new System.EventHandler(this.OnSomethingChanged);
@@ -116,7 +106,6 @@ namespace OfficeRVT
             this.lblScale.Location = new System.Drawing.Point(12, 131);
             this.lblScale.Name = "lblScale";
             this.lblScale.Size = new System.Drawing.Size(85, 13);
-            this.lblScale.TabIndex = 9;
             this.lblScale.Text = "Scale factor:";
             // 
             // txtScale
@@ -124,7 +113,6 @@ namespace OfficeRVT
             this.txtScale.Location = new System.Drawing.Point(110, 128);
             this.txtScale.Name = "txtScale";
             this.txtScale.Size = new System.Drawing.Size(60, 20);
-            this.txtScale.TabIndex = 10;
             this.txtScale.Text = "1";
             this.txtScale.TextChanged += new System.EventHandler(this.OnScaleChanged);
             this.txtScale.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.Num_KeyPress);
@@ -134,9 +122,7 @@ namespace OfficeRVT
             this.tgl2Points.Location = new System.Drawing.Point(180, 130);
             this.tgl2Points.Name = "tgl2Points";
             this.tgl2Points.Size = new System.Drawing.Size(80, 17);
-            this.tgl2Points.TabIndex = 11;
             this.tgl2Points.Text = "2 Points";
-            this.tgl2Points.UseVisualStyleBackColor = true;
             this.tgl2Points.AutoSize = true;
             this.tgl2Points.CheckedChanged += new System.EventHandler(this.OnSomethingChanged);
             // 
@@ -145,9 +131,7 @@ namespace OfficeRVT
             this.btnPickOrigin.Location = new System.Drawing.Point(12, 164);
             this.btnPickOrigin.Name = "btnPickOrigin";
             this.btnPickOrigin.Size = new System.Drawing.Size(75, 23);
-            this.btnPickOrigin.TabIndex = 12;
             this.btnPickOrigin.Text = "Origin";
-            this.btnPickOrigin.UseVisualStyleBackColor = true;
             this.btnPickOrigin.Click += new System.EventHandler(this.btnPickOrigin_Click);
             // 
             // btnPickScale
@@ -155,9 +139,7 @@ namespace OfficeRVT
             this.btnPickScale.Location = new System.Drawing.Point(93, 164);
             this.btnPickScale.Name = "btnPickScale";
             this.btnPickScale.Size = new System.Drawing.Size(75, 23);
-            this.btnPickScale.TabIndex = 13;
             this.btnPickScale.Text = "Scale";
-            this.btnPickScale.UseVisualStyleBackColor = true;
             this.btnPickScale.Click += new System.EventHandler(this.btnPickScale_Click);
             // 
             // btnRedraw
@@ -165,9 +147,7 @@ namespace OfficeRVT
             this.btnRedraw.Location = new System.Drawing.Point(174, 164);
             this.btnRedraw.Name = "btnRedraw";
             this.btnRedraw.Size = new System.Drawing.Size(75, 23);
-            this.btnRedraw.TabIndex = 14;
             this.btnRedraw.Text = "Redraw";
-            this.btnRedraw.UseVisualStyleBackColor = true;
             this.btnRedraw.Click += new System.EventHandler(this.btnRedraw_Click);
             // 
             // btnFinish
@@ -175,9 +155,7 @@ namespace OfficeRVT
             this.btnFinish.Location = new System.Drawing.Point(12, 204);
             this.btnFinish.Name = "btnFinish";
             this.btnFinish.Size = new System.Drawing.Size(75, 23);
-            this.btnFinish.TabIndex = 15;
             this.btnFinish.Text = "Finish";
-            this.btnFinish.UseVisualStyleBackColor = true;
             this.btnFinish.Click += new System.EventHandler(this.btnFinish_Click);
             // 
             // btnCancel
@@ -185,9 +163,7 @@ namespace OfficeRVT
             this.btnCancel.Location = new System.Drawing.Point(318, 204);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(75, 23);
-            this.btnCancel.TabIndex = 16;
             this.btnCancel.Text = "Cancel";
-            this.btnCancel.UseVisualStyleBackColor = true;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // PDFDlg

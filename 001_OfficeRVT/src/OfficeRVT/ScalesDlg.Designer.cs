@@ -27,7 +27,6 @@ namespace OfficeRVT
             this.gridScale.Location = new System.Drawing.Point(12, 12);
             this.gridScale.Name = "gridScale";
             this.gridScale.Size = new System.Drawing.Size(400, 220);
-            this.gridScale.TabIndex = 0;
             this.gridScale.AllowUserToAddRows = false;
             this.gridScale.AllowUserToDeleteRows = false;
             this.gridScale.AutoGenerateColumns = false;
@@ -74,9 +73,7 @@ namespace OfficeRVT
             this.btnAdd.Location = new System.Drawing.Point(420, 12);
             this.btnAdd.Name = "btnAdd";
             this.btnAdd.Size = new System.Drawing.Size(75, 23);
-            this.btnAdd.TabIndex = 1;
             this.btnAdd.Text = "Add";
-            this.btnAdd.UseVisualStyleBackColor = true;
             this.btnAdd.Click += new System.EventHandler(this.btnAdd_OnClick);
             // 
             // btnRemove
@@ -84,9 +81,7 @@ namespace OfficeRVT
             this.btnRemove.Location = new System.Drawing.Point(420, 41);
             this.btnRemove.Name = "btnRemove";
             this.btnRemove.Size = new System.Drawing.Size(75, 23);
-            this.btnRemove.TabIndex = 2;
             this.btnRemove.Text = "Remove";
-            this.btnRemove.UseVisualStyleBackColor = true;
             this.btnRemove.Click += new System.EventHandler(this.btnRemove_OnClick);
             // 
             // btnUp
@@ -94,9 +89,7 @@ namespace OfficeRVT
             this.btnUp.Location = new System.Drawing.Point(420, 70);
             this.btnUp.Name = "btnUp";
             this.btnUp.Size = new System.Drawing.Size(75, 23);
-            this.btnUp.TabIndex = 3;
             this.btnUp.Text = "Up";
-            this.btnUp.UseVisualStyleBackColor = true;
             this.btnUp.Click += new System.EventHandler(this.btnUp_OnClick);
             // 
             // btnDown
@@ -104,9 +97,7 @@ namespace OfficeRVT
             this.btnDown.Location = new System.Drawing.Point(420, 99);
             this.btnDown.Name = "btnDown";
             this.btnDown.Size = new System.Drawing.Size(75, 23);
-            this.btnDown.TabIndex = 4;
             this.btnDown.Text = "Down";
-            this.btnDown.UseVisualStyleBackColor = true;
             this.btnDown.Click += new System.EventHandler(this.btnDown_OnClick);
             // 
             // btnOK
@@ -114,9 +105,7 @@ namespace OfficeRVT
             this.btnOK.Location = new System.Drawing.Point(336, 244);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(75, 23);
-            this.btnOK.TabIndex = 5;
             this.btnOK.Text = "OK";
-            this.btnOK.UseVisualStyleBackColor = true;
             this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             // 
             // btnCancel
@@ -124,9 +113,7 @@ namespace OfficeRVT
             this.btnCancel.Location = new System.Drawing.Point(420, 244);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(75, 23);
-            this.btnCancel.TabIndex = 6;
             this.btnCancel.Text = "Cancel";
-            this.btnCancel.UseVisualStyleBackColor = true;
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             // 
             // ScalesDlg

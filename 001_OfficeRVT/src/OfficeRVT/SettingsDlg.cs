@@ -91,7 +91,6 @@ namespace OfficeRVT
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Size = new System.Drawing.Size(590, 24);
-            this.menuStrip1.TabIndex = 0;
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.fileMenu, this.helpMenu });
             // 
             // fileMenu
@@ -136,7 +135,6 @@ namespace OfficeRVT
             this.panelScale.Location = new System.Drawing.Point(12, 30);
             this.panelScale.Name = "panelScale";
             this.panelScale.Size = new System.Drawing.Size(566, 196);
-            this.panelScale.TabIndex = 1;
             this.panelScale.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.panelScale.Controls.Add(this.lblScale);
             this.panelScale.Controls.Add(this.optScale);
@@ -161,7 +159,6 @@ namespace OfficeRVT
             this.lblScale.Location = new System.Drawing.Point(8, 11);
             this.lblScale.Name = "lblScale";
             this.lblScale.Size = new System.Drawing.Size(95, 13);
-            this.lblScale.TabIndex = 2;
             this.lblScale.Text = "Scale:";
             // 
             // optScale
@@ -169,7 +166,6 @@ namespace OfficeRVT
             this.optScale.Location = new System.Drawing.Point(110, 8);
             this.optScale.Name = "optScale";
             this.optScale.Size = new System.Drawing.Size(200, 21);
-            this.optScale.TabIndex = 3;
             this.optScale.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.optScale.SelectedIndexChanged += new System.EventHandler(this.optScale_Changed);
             // 
@@ -178,9 +174,7 @@ namespace OfficeRVT
             this.btnDefine.Location = new System.Drawing.Point(320, 7);
             this.btnDefine.Name = "btnDefine";
             this.btnDefine.Size = new System.Drawing.Size(75, 23);
-            this.btnDefine.TabIndex = 4;
             this.btnDefine.Text = "Define...";
-            this.btnDefine.UseVisualStyleBackColor = true;
             this.btnDefine.Click += new System.EventHandler(this.OnClick);
             // 
             // txtScale
@@ -188,7 +182,6 @@ namespace OfficeRVT
             this.txtScale.Location = new System.Drawing.Point(110, 38);
             this.txtScale.Name = "txtScale";
             this.txtScale.Size = new System.Drawing.Size(60, 20);
-            this.txtScale.TabIndex = 5;
             this.txtScale.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.Col_KeyPress);
             this.txtScale.TextChanged += new System.EventHandler(this.OnTextChanged);
             // 
@@ -204,7 +197,6 @@ namespace OfficeRVT
             this.lblWPadding.Location = new System.Drawing.Point(180, 41);
             this.lblWPadding.Name = "lblWPadding";
             this.lblWPadding.Size = new System.Drawing.Size(85, 13);
-            this.lblWPadding.TabIndex = 6;
             this.lblWPadding.Text = "Width padding:";
             // 
             // txtWPadding
@@ -212,7 +204,6 @@ namespace OfficeRVT
             this.txtWPadding.Location = new System.Drawing.Point(270, 38);
             this.txtWPadding.Name = "txtWPadding";
             this.txtWPadding.Size = new System.Drawing.Size(50, 20);
-            this.txtWPadding.TabIndex = 7;
             this.txtWPadding.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.Col_KeyPress);
             this.txtWPadding.TextChanged += new System.EventHandler(this.OnTextChanged);
             // 
@@ -221,7 +212,6 @@ namespace OfficeRVT
             this.lblHPadding.Location = new System.Drawing.Point(330, 41);
             this.lblHPadding.Name = "lblHPadding";
             this.lblHPadding.Size = new System.Drawing.Size(90, 13);
-            this.lblHPadding.TabIndex = 8;
             this.lblHPadding.Text = "Height padding:";
             // 
             // txtHPadding
@@ -229,7 +219,6 @@ namespace OfficeRVT
             this.txtHPadding.Location = new System.Drawing.Point(425, 38);
             this.txtHPadding.Name = "txtHPadding";
             this.txtHPadding.Size = new System.Drawing.Size(50, 20);
-            this.txtHPadding.TabIndex = 9;
             this.txtHPadding.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.Col_KeyPress);
             this.txtHPadding.TextChanged += new System.EventHandler(this.OnTextChanged);
             // 
@@ -238,9 +227,7 @@ namespace OfficeRVT
             this.tglWidth.Location = new System.Drawing.Point(8, 68);
             this.tglWidth.Name = "tglWidth";
             this.tglWidth.Size = new System.Drawing.Size(95, 17);
-            this.tglWidth.TabIndex = 10;
             this.tglWidth.Text = "Width:";
-            this.tglWidth.UseVisualStyleBackColor = true;
             this.tglWidth.CheckedChanged += new System.EventHandler(this.scaleCheckChanged);
             // 
             // txtWidth
@@ -248,7 +235,6 @@ namespace OfficeRVT
             this.txtWidth.Location = new System.Drawing.Point(110, 66);
             this.txtWidth.Name = "txtWidth";
             this.txtWidth.Size = new System.Drawing.Size(60, 20);
-            this.txtWidth.TabIndex = 11;
             this.txtWidth.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.Col_KeyPress);
             this.txtWidth.TextChanged += new System.EventHandler(this.OnTextChanged);
             // 
@@ -257,7 +243,6 @@ namespace OfficeRVT
             this.lblUnits1.Location = new System.Drawing.Point(175, 69);
             this.lblUnits1.Name = "lblUnits1";
             this.lblUnits1.Size = new System.Drawing.Size(45, 13);
-            this.lblUnits1.TabIndex = 12;
             this.lblUnits1.Text = str_units;
             // 
             // tglColSpacing
@@ -265,9 +250,7 @@ namespace OfficeRVT
             this.tglColSpacing.Location = new System.Drawing.Point(230, 68);
             this.tglColSpacing.Name = "tglColSpacing";
             this.tglColSpacing.Size = new System.Drawing.Size(115, 17);
-            this.tglColSpacing.TabIndex = 13;
             this.tglColSpacing.Text = "Column spacing:";
-            this.tglColSpacing.UseVisualStyleBackColor = true;
             this.tglColSpacing.CheckedChanged += new System.EventHandler(this.scaleCheckChanged);
             // 
             // txtColSpacing
@@ -275,7 +258,6 @@ namespace OfficeRVT
             this.txtColSpacing.Location = new System.Drawing.Point(350, 66);
             this.txtColSpacing.Name = "txtColSpacing";
             this.txtColSpacing.Size = new System.Drawing.Size(60, 20);
-            this.txtColSpacing.TabIndex = 14;
             this.txtColSpacing.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.Col_KeyPress);
             this.txtColSpacing.TextChanged += new System.EventHandler(this.OnTextChanged);
             // 
@@ -284,7 +266,6 @@ namespace OfficeRVT
             this.lblUnits2.Location = new System.Drawing.Point(415, 69);
             this.lblUnits2.Name = "lblUnits2";
             this.lblUnits2.Size = new System.Drawing.Size(45, 13);
-            this.lblUnits2.TabIndex = 15;
             this.lblUnits2.Text = str_units;
             // 
             // tglTextSizeMap
@@ -292,9 +273,7 @@ namespace OfficeRVT
             this.tglTextSizeMap.Location = new System.Drawing.Point(8, 96);
             this.tglTextSizeMap.Name = "tglTextSizeMap";
             this.tglTextSizeMap.Size = new System.Drawing.Size(150, 17);
-            this.tglTextSizeMap.TabIndex = 16;
             this.tglTextSizeMap.Text = "Use text size map";
-            this.tglTextSizeMap.UseVisualStyleBackColor = true;
             this.tglTextSizeMap.CheckedChanged += new System.EventHandler(this.scaleCheckChanged);
             // 
             // gridMap
@@ -302,7 +281,6 @@ namespace OfficeRVT
             this.gridMap.Location = new System.Drawing.Point(8, 118);
             this.gridMap.Name = "gridMap";
             this.gridMap.Size = new System.Drawing.Size(548, 68);
-            this.gridMap.TabIndex = 17;
             this.gridMap.AllowUserToAddRows = false;
             this.gridMap.AllowUserToDeleteRows = false;
             this.gridMap.ColumnHeadersVisible = false;
@@ -368,9 +346,7 @@ namespace OfficeRVT
             this.tglSplitToColumns.Location = new System.Drawing.Point(12, 236);
             this.tglSplitToColumns.Name = "tglSplitToColumns";
             this.tglSplitToColumns.Size = new System.Drawing.Size(140, 17);
-            this.tglSplitToColumns.TabIndex = 18;
             this.tglSplitToColumns.Text = "Specify columns";
-            this.tglSplitToColumns.UseVisualStyleBackColor = true;
             this.tglSplitToColumns.CheckedChanged += new System.EventHandler(this.optionChanged);
             // 
             // tglPageBreaks
@@ -378,9 +354,7 @@ namespace OfficeRVT
             this.tglPageBreaks.Location = new System.Drawing.Point(160, 236);
             this.tglPageBreaks.Name = "tglPageBreaks";
             this.tglPageBreaks.Size = new System.Drawing.Size(140, 17);
-            this.tglPageBreaks.TabIndex = 19;
             this.tglPageBreaks.Text = "Page breaks";
-            this.tglPageBreaks.UseVisualStyleBackColor = true;
             this.tglPageBreaks.CheckedChanged += new System.EventHandler(this.optionChanged);
             // 
             // tglRepeatHeader
@@ -388,9 +362,7 @@ namespace OfficeRVT
             this.tglRepeatHeader.Location = new System.Drawing.Point(12, 262);
             this.tglRepeatHeader.Name = "tglRepeatHeader";
             this.tglRepeatHeader.Size = new System.Drawing.Size(140, 17);
-            this.tglRepeatHeader.TabIndex = 20;
             this.tglRepeatHeader.Text = "Repeat # of rows:";
-            this.tglRepeatHeader.UseVisualStyleBackColor = true;
             this.tglRepeatHeader.CheckedChanged += new System.EventHandler(this.optionChanged);
             // 
             // txtHeaderRows
@@ -398,7 +370,6 @@ namespace OfficeRVT
             this.txtHeaderRows.Location = new System.Drawing.Point(160, 260);
             this.txtHeaderRows.Name = "txtHeaderRows";
             this.txtHeaderRows.Size = new System.Drawing.Size(40, 20);
-            this.txtHeaderRows.TabIndex = 21;
             this.txtHeaderRows.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.Num_KeyPress);
             this.txtHeaderRows.TextChanged += new System.EventHandler(this.OnTextChanged);
             // 
@@ -407,7 +378,6 @@ namespace OfficeRVT
             this.lblExcelPaste.Location = new System.Drawing.Point(12, 291);
             this.lblExcelPaste.Name = "lblExcelPaste";
             this.lblExcelPaste.Size = new System.Drawing.Size(95, 13);
-            this.lblExcelPaste.TabIndex = 22;
             this.lblExcelPaste.Text = "Excel paste as:";
             // 
             // optExcelPaste
@@ -415,7 +385,6 @@ namespace OfficeRVT
             this.optExcelPaste.Location = new System.Drawing.Point(110, 288);
             this.optExcelPaste.Name = "optExcelPaste";
             this.optExcelPaste.Size = new System.Drawing.Size(120, 21);
-            this.optExcelPaste.TabIndex = 23;
             this.optExcelPaste.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.optExcelPaste.Items.AddRange(new object[] { "Schedule", "Picture" });
             this.optExcelPaste.SelectedIndexChanged += new System.EventHandler(this.optionChanged);
@@ -425,9 +394,7 @@ namespace OfficeRVT
             this.tglDisableEditing.Location = new System.Drawing.Point(240, 290);
             this.tglDisableEditing.Name = "tglDisableEditing";
             this.tglDisableEditing.Size = new System.Drawing.Size(140, 17);
-            this.tglDisableEditing.TabIndex = 24;
             this.tglDisableEditing.Text = "Disable editing";
-            this.tglDisableEditing.UseVisualStyleBackColor = true;
             this.tglDisableEditing.CheckedChanged += new System.EventHandler(this.optionChanged);
             // 
             // lblBorder
@@ -435,7 +402,6 @@ namespace OfficeRVT
             this.lblBorder.Location = new System.Drawing.Point(12, 319);
             this.lblBorder.Name = "lblBorder";
             this.lblBorder.Size = new System.Drawing.Size(95, 13);
-            this.lblBorder.TabIndex = 25;
             this.lblBorder.Text = "Borders:";
             // 
             // optBorder
@@ -443,7 +409,6 @@ namespace OfficeRVT
             this.optBorder.Location = new System.Drawing.Point(110, 316);
             this.optBorder.Name = "optBorder";
             this.optBorder.Size = new System.Drawing.Size(120, 21);
-            this.optBorder.TabIndex = 26;
             this.optBorder.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.optBorder.Items.AddRange(new object[] { "Line styles", "Thin lines", "None" });
             this.optBorder.SelectedIndexChanged += new System.EventHandler(this.optionChanged);
@@ -453,9 +418,7 @@ namespace OfficeRVT
             this.tglDiagonals.Location = new System.Drawing.Point(240, 318);
             this.tglDiagonals.Name = "tglDiagonals";
             this.tglDiagonals.Size = new System.Drawing.Size(140, 17);
-            this.tglDiagonals.TabIndex = 27;
             this.tglDiagonals.Text = "Diagonals";
-            this.tglDiagonals.UseVisualStyleBackColor = true;
             this.tglDiagonals.CheckedChanged += new System.EventHandler(this.optionChanged);
             // 
             // tglTextColor
@@ -463,9 +426,7 @@ namespace OfficeRVT
             this.tglTextColor.Location = new System.Drawing.Point(12, 346);
             this.tglTextColor.Name = "tglTextColor";
             this.tglTextColor.Size = new System.Drawing.Size(140, 17);
-            this.tglTextColor.TabIndex = 28;
             this.tglTextColor.Text = "Text color";
-            this.tglTextColor.UseVisualStyleBackColor = true;
             this.tglTextColor.CheckedChanged += new System.EventHandler(this.optionChanged);
             // 
             // tglTextColorSpeedUp
@@ -473,9 +434,7 @@ namespace OfficeRVT
             this.tglTextColorSpeedUp.Location = new System.Drawing.Point(160, 346);
             this.tglTextColorSpeedUp.Name = "tglTextColorSpeedUp";
             this.tglTextColorSpeedUp.Size = new System.Drawing.Size(160, 17);
-            this.tglTextColorSpeedUp.TabIndex = 29;
             this.tglTextColorSpeedUp.Text = "Speed up colors";
-            this.tglTextColorSpeedUp.UseVisualStyleBackColor = true;
             this.tglTextColorSpeedUp.CheckedChanged += new System.EventHandler(this.optionChanged);
             // 
             // lblTextStyles
@@ -483,7 +442,6 @@ namespace OfficeRVT
             this.lblTextStyles.Location = new System.Drawing.Point(12, 375);
             this.lblTextStyles.Name = "lblTextStyles";
             this.lblTextStyles.Size = new System.Drawing.Size(95, 13);
-            this.lblTextStyles.TabIndex = 30;
             this.lblTextStyles.Text = "Text styles:";
             // 
             // optTextStyles
@@ -491,7 +449,6 @@ namespace OfficeRVT
             this.optTextStyles.Location = new System.Drawing.Point(110, 372);
             this.optTextStyles.Name = "optTextStyles";
             this.optTextStyles.Size = new System.Drawing.Size(120, 21);
-            this.optTextStyles.TabIndex = 31;
             this.optTextStyles.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.optTextStyles.Items.AddRange(new object[] { "From source", "Custom" });
             this.optTextStyles.SelectedIndexChanged += new System.EventHandler(this.optionChanged);
@@ -501,7 +458,6 @@ namespace OfficeRVT
             this.lblTxtStyle1.Location = new System.Drawing.Point(240, 375);
             this.lblTxtStyle1.Name = "lblTxtStyle1";
             this.lblTxtStyle1.Size = new System.Drawing.Size(55, 13);
-            this.lblTxtStyle1.TabIndex = 32;
             this.lblTxtStyle1.Text = "Normal:";
             // 
             // optTextStyle1
@@ -509,7 +465,6 @@ namespace OfficeRVT
             this.optTextStyle1.Location = new System.Drawing.Point(300, 372);
             this.optTextStyle1.Name = "optTextStyle1";
             this.optTextStyle1.Size = new System.Drawing.Size(150, 21);
-            this.optTextStyle1.TabIndex = 33;
             this.optTextStyle1.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             // 
             // lblTxtStyle2
@@ -517,7 +472,6 @@ namespace OfficeRVT
             this.lblTxtStyle2.Location = new System.Drawing.Point(240, 402);
             this.lblTxtStyle2.Name = "lblTxtStyle2";
             this.lblTxtStyle2.Size = new System.Drawing.Size(55, 13);
-            this.lblTxtStyle2.TabIndex = 34;
             this.lblTxtStyle2.Text = "Header:";
             // 
             // optTextStyle2
@@ -525,7 +479,6 @@ namespace OfficeRVT
             this.optTextStyle2.Location = new System.Drawing.Point(300, 399);
             this.optTextStyle2.Name = "optTextStyle2";
             this.optTextStyle2.Size = new System.Drawing.Size(150, 21);
-            this.optTextStyle2.TabIndex = 35;
             this.optTextStyle2.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             // 
             // tglLink
@@ -533,9 +486,7 @@ namespace OfficeRVT
             this.tglLink.Location = new System.Drawing.Point(12, 430);
             this.tglLink.Name = "tglLink";
             this.tglLink.Size = new System.Drawing.Size(200, 17);
-            this.tglLink.TabIndex = 36;
             this.tglLink.Text = "Link pastes to their sources";
-            this.tglLink.UseVisualStyleBackColor = true;
             this.tglLink.CheckedChanged += new System.EventHandler(this.linkCheckChanged);
             // 
             // tglUpdateAuto
@@ -543,9 +494,7 @@ namespace OfficeRVT
             this.tglUpdateAuto.Location = new System.Drawing.Point(220, 430);
             this.tglUpdateAuto.Name = "tglUpdateAuto";
             this.tglUpdateAuto.Size = new System.Drawing.Size(170, 17);
-            this.tglUpdateAuto.TabIndex = 37;
             this.tglUpdateAuto.Text = "Update automatically";
-            this.tglUpdateAuto.UseVisualStyleBackColor = true;
             this.tglUpdateAuto.CheckedChanged += new System.EventHandler(this.optionChanged);
             // 
             // tglSaveWordDoc
@@ -553,9 +502,7 @@ namespace OfficeRVT
             this.tglSaveWordDoc.Location = new System.Drawing.Point(400, 430);
             this.tglSaveWordDoc.Name = "tglSaveWordDoc";
             this.tglSaveWordDoc.Size = new System.Drawing.Size(150, 17);
-            this.tglSaveWordDoc.TabIndex = 38;
             this.tglSaveWordDoc.Text = "Save Word file";
-            this.tglSaveWordDoc.UseVisualStyleBackColor = true;
             this.tglSaveWordDoc.CheckedChanged += new System.EventHandler(this.optionChanged);
             // 
             // lblPath
@@ -563,7 +510,6 @@ namespace OfficeRVT
             this.lblPath.Location = new System.Drawing.Point(12, 459);
             this.lblPath.Name = "lblPath";
             this.lblPath.Size = new System.Drawing.Size(95, 13);
-            this.lblPath.TabIndex = 39;
             this.lblPath.Text = "Path:";
             // 
             // optPath
@@ -571,7 +517,6 @@ namespace OfficeRVT
             this.optPath.Location = new System.Drawing.Point(110, 456);
             this.optPath.Name = "optPath";
             this.optPath.Size = new System.Drawing.Size(120, 21);
-            this.optPath.TabIndex = 40;
             this.optPath.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.optPath.Items.AddRange(new object[] { "Absolute", "Relative" });
             this.optPath.SelectedIndexChanged += new System.EventHandler(this.optionChanged);
@@ -581,7 +526,6 @@ namespace OfficeRVT
             this.lblNetPath.Location = new System.Drawing.Point(240, 459);
             this.lblNetPath.Name = "lblNetPath";
             this.lblNetPath.Size = new System.Drawing.Size(85, 13);
-            this.lblNetPath.TabIndex = 41;
             this.lblNetPath.Text = "Network path:";
             // 
             // optNetPath
@@ -589,7 +533,6 @@ namespace OfficeRVT
             this.optNetPath.Location = new System.Drawing.Point(330, 456);
             this.optNetPath.Name = "optNetPath";
             this.optNetPath.Size = new System.Drawing.Size(120, 21);
-            this.optNetPath.TabIndex = 42;
             this.optNetPath.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.optNetPath.Items.AddRange(new object[] { "Drive letter", "UNC" });
             this.optNetPath.SelectedIndexChanged += new System.EventHandler(this.optionChanged);
@@ -599,7 +542,6 @@ namespace OfficeRVT
             this.lblResolution.Location = new System.Drawing.Point(12, 488);
             this.lblResolution.Name = "lblResolution";
             this.lblResolution.Size = new System.Drawing.Size(95, 13);
-            this.lblResolution.TabIndex = 43;
             this.lblResolution.Text = "PDF resolution:";
             // 
             // optResolution
@@ -607,7 +549,6 @@ namespace OfficeRVT
             this.optResolution.Location = new System.Drawing.Point(110, 485);
             this.optResolution.Name = "optResolution";
             this.optResolution.Size = new System.Drawing.Size(120, 21);
-            this.optResolution.TabIndex = 44;
             this.optResolution.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.optResolution.Items.AddRange(new object[] { "72", "150", "300", "600" });
             this.optResolution.SelectedIndexChanged += new System.EventHandler(this.optionChanged);
@@ -617,7 +558,6 @@ namespace OfficeRVT
             this.lblRefType.Location = new System.Drawing.Point(240, 488);
             this.lblRefType.Name = "lblRefType";
             this.lblRefType.Size = new System.Drawing.Size(85, 13);
-            this.lblRefType.TabIndex = 45;
             this.lblRefType.Text = "PDF reference:";
             // 
             // optRefType
@@ -625,7 +565,6 @@ namespace OfficeRVT
             this.optRefType.Location = new System.Drawing.Point(330, 485);
             this.optRefType.Name = "optRefType";
             this.optRefType.Size = new System.Drawing.Size(120, 21);
-            this.optRefType.TabIndex = 46;
             this.optRefType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.optRefType.Items.AddRange(new object[] { "Import", "Link" });
             this.optRefType.SelectedIndexChanged += new System.EventHandler(this.optionChanged);
@@ -635,9 +574,7 @@ namespace OfficeRVT
             this.btnOK.Location = new System.Drawing.Point(410, 524);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(75, 23);
-            this.btnOK.TabIndex = 47;
             this.btnOK.Text = "OK";
-            this.btnOK.UseVisualStyleBackColor = true;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
             // btnCancel
@@ -645,9 +582,7 @@ namespace OfficeRVT
             this.btnCancel.Location = new System.Drawing.Point(495, 524);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(75, 23);
-            this.btnCancel.TabIndex = 48;
             this.btnCancel.Text = "Cancel";
-            this.btnCancel.UseVisualStyleBackColor = true;
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             // 
             // SettingsDlg
