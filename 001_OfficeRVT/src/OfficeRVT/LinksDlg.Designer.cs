@@ -198,7 +198,7 @@ namespace OfficeRVT
         {
             if (e.ColumnIndex == 0) {
                 Size scr1 = this.ClientSize;
-                DescrCol.Width = scr1.Width - SourceCol.Width - btnFit.Left * 2 - 4;
+                DescrCol.Width = scr1.Width - SourceCol.Width - StatusCol.Width - btnFit.Left * 2 - 4;
             }
         }
 
