@@ -98,7 +98,11 @@ public static class Module1
     }
     try
     {
-      Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+      // Windows opens a file with its program; elsewhere xdg-open does.
+      if (Path.DirectorySeparatorChar == '\\')
+        Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+      else
+        Process.Start(new ProcessStartInfo("xdg-open", "\"" + path + "\"") { UseShellExecute = false });
       return 0;
     }
     catch (Exception e)
