@@ -105,7 +105,6 @@ namespace Autodesk.Revit.DB
         public string Name { get; }
         public ElementId Id { get; }
         public CategoryNameMap SubCategories { get; } = new CategoryNameMap();
-        public int? GetLineWeight(GraphicsStyleType t) => m_weight;
         public void SetLineWeight(int weight, GraphicsStyleType t) { m_weight = weight; }
     }
 

@@ -275,11 +275,6 @@ namespace Autodesk.Revit.DB
         {
             return new List<ElementId> { doc.GetElement(id).CopyTo(translation).Id };
         }
-
-        public static void MoveElement(Document doc, ElementId id, XYZ translation)
-        {
-            doc.GetElement(id).Move(translation);
-        }
     }
 }
 
@@ -310,8 +305,8 @@ namespace Autodesk.Revit.Creation
 
 namespace Autodesk.Revit.ApplicationServices
 {
+    /// <summary>The namespace that the add-in's command files open; the add-in uses none of its members.</summary>
     public class Application
     {
-        public string VersionNumber => "2024";
     }
 }

@@ -63,7 +63,6 @@ namespace Autodesk.Revit.UI
         public UIApplication(UIDocument uidoc) { ActiveUIDocument = uidoc; }
         public UIDocument ActiveUIDocument { get; }
         public IntPtr MainWindowHandle => IntPtr.Zero;
-        public ApplicationServices.Application Application { get; } = new ApplicationServices.Application();
     }
 
     public class UIDocument
