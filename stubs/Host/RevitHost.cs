@@ -2,7 +2,9 @@
 // add-in manifest, makes an in-memory document whose active view is a sheet, and runs the
 // commands typed on the console by name, one after another on that document, as Revit's External
 // Tools would. After each command it prints the command's Result and message and the document's
-// elements.
+// elements. The line "clip <picture file>" stands in for the program a picture is copied from: it
+// puts that picture on the clipboard in the host's own process, as an enhanced metafile as Office
+// does, since Mono's X11 clipboard carries no picture from another process nor a Bitmap at all.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +45,11 @@ public static class RevitHost
             string line = Console.ReadLine();
             if (line == null || line.Trim() == "exit")
                 return 0;
+            if (line.Trim().StartsWith("clip "))
+            {
+                System.Windows.Forms.Clipboard.SetData(System.Windows.Forms.DataFormats.EnhancedMetafile, System.Drawing.Image.FromFile(line.Trim().Substring(5).Trim()));
+                continue;
+            }
             var cmd = commands.FirstOrDefault(c => string.Equals(c.Class.Split('.').Last(), line.Trim(), StringComparison.OrdinalIgnoreCase) || string.Equals(c.Text, line.Trim(), StringComparison.OrdinalIgnoreCase));
             if (cmd == null)
             {
