@@ -69,6 +69,15 @@ public static class Harness
 
     public static void Press(this Form f, string name) => f.Get<Button>(name).PerformClick();
 
+    /// <summary>Types text into a grid cell and ends the edit, as a user does.</summary>
+    public static void TypeInCell(this DataGridView grid, int row, int col, string text)
+    {
+        grid.CurrentCell = grid.Rows[row].Cells[col];
+        grid.BeginEdit(true);
+        grid.EditingControl.Text = text;
+        grid.EndEdit();
+    }
+
     public static void Check(this Form f, string name, bool b) => f.Get<CheckBox>(name).Checked = b;
 
     /// <summary>Answers an open-file dialog with a path.</summary>

@@ -41,14 +41,16 @@ public class SettingsTests
             Assert.Equal("3/32", grid.Rows[1].Cells[1].Value);
             grid.Rows[1].Cells[1].Value = "1 1/2";
             grid.Rows[1].Cells[2].Value = "0,5x";
+            grid.TypeInCell(1, 6, "q");
             f.Press("btnOK");
         });
         Assert.Equal(1.5, PeltaviaUtils.scalesImperial[0].textSizeMap[9.0]);
+        Assert.Equal(0.15625, PeltaviaUtils.scalesImperial[0].textSizeMap[14.0]);
         Assert.False(PeltaviaUtils.scalesImperial[0].textSizeMap.ContainsKey(10.0));
     }
 
     [Fact]
-    public void Define_AddsMovesAndRemovesScales()
+    public unsafe void Define_AddsMovesAndRemovesScalesAndOkKeepsTheChosenScale()
     {
         var data = Harness.NewDoc();
         Harness.Run(new SettingsCmd(), data, "", f => f.Press("btnDefine"), f =>
@@ -57,13 +59,16 @@ public class SettingsTests
             f.Press("btnDown");
             Assert.Equal(new[] { "Unnamed Scale", "Unnamed Scale 2", "2 Points" }, f.Get<System.ComponentModel.BindingList<ScaleItem>>("m_scales").Select(s => s.str_name));
             f.Press("btnRemove");
+            f.Get<DataGridView>("gridScale").TypeInCell(0, 0, " ");
             f.Press("btnOK");
         }, f =>
         {
-            Assert.Equal(2, f.Get<ComboBox>("optScale").Items.Count);
+            Assert.Equal(new[] { "Unnamed Scale", "2 Points" }, f.Get<ComboBox>("optScale").Items.Cast<string>());
+            f.Get<ComboBox>("optScale").SelectedIndex = 1;
             f.Press("btnOK");
         });
         Assert.Equal(2, PeltaviaUtils.scalesMetric.Count);
+        Assert.Equal("2 Points", new string(RvtExport.ps_settings->str_scale));
     }
 
     [Fact]

@@ -216,7 +216,10 @@ namespace OfficeRVT
             // A blank or whitespace value cancels the edit and discards the typed text, so no
             // empty value is committed.
             if (String.IsNullOrWhiteSpace(e.FormattedValue.ToString()))
+                {
                 grid.CancelEdit();
+                e.Cancel = true;
+                }
             }
 
         /// <summary>

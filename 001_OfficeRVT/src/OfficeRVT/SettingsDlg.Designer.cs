@@ -343,6 +343,7 @@ namespace OfficeRVT
                 val = this.ConvertStringToDouble(e.FormattedValue.ToString());
                 if (val == 0 || val > 1000) {
                     grid1.CancelEdit();
+                    e.Cancel = true;
                 }
             }
         }

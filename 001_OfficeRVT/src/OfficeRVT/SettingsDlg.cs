@@ -682,6 +682,7 @@ namespace OfficeRVT
             BindingList<ScaleItem> scales = mb_metric ? PeltaviaUtils.scalesMetric : PeltaviaUtils.scalesImperial;
 
             SynchMapFromGrid(i_currRow);
+            PeltaviaUtils.StringToChar(ps->str_scale, optScale.Text);
             scales.Clear();
             foreach (ScaleItem item in m_scales) {
                 scales.Add(item);
