@@ -307,7 +307,7 @@ namespace BIM360
             Drive d = null;
             foreach (Drive dr in _srv.GetDrives())
             {
-                if (path != null && path.IndexOf(dr.WorkspaceLocation) == 0)
+                if (path != null && path.StartsWith(dr.WorkspaceLocation + System.IO.Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
                 {
                     d = dr;
                 }
