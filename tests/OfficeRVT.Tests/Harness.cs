@@ -39,23 +39,30 @@ public static class Harness
         var queue = new Queue<Action<Form>>(acts);
         var timer = new Timer { Interval = 100 };
         bool b_pending = false;
+        Exception err = null;
         timer.Tick += (s, e) =>
         {
             Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.Modal);
             if (b_pending || f == null || f.DialogResult != DialogResult.None)
                 return;
-            if (queue.Count == 0)
-                throw new InvalidOperationException("No answer for " + f.Text);
-            Action<Form> act = queue.Dequeue();
+            Action<Form> act = queue.Count > 0 ? queue.Dequeue() : x => throw new InvalidOperationException("No answer for " + x.Text);
             b_pending = true;
-            // Posted, so that a dialog that the act opens is answered by the next tick.
-            f.BeginInvoke((Action)(() => { b_pending = false; act(f); }));
+            // Posted, so that a dialog that the act opens is answered by the next tick. A failing
+            // act cancels its dialog, and Run throws its exception once the command returns.
+            f.BeginInvoke((Action)(() =>
+            {
+                b_pending = false;
+                try { act(f); }
+                catch (Exception ex) { err = err ?? ex; f.DialogResult = DialogResult.Cancel; }
+            }));
         };
         timer.Start();
         try
         {
             string msg = "";
             Result res = cmd.Execute(data, ref msg, new ElementSet());
+            if (err != null)
+                throw err;
             Xunit.Assert.Empty(queue);
             return res;
         }

@@ -79,11 +79,19 @@ public class LinksTests
         }, f =>
         {
             Assert.Equal(Path.GetDirectoryName(path), f.Get<TextBox>("txtFrom").Text);
+            f.Press("btnFrom");
+            Assert.Equal(Harness.Dir, f.Get<TextBox>("txtFrom").Text);
             f.Get<TextBox>("txtTo").Text = Path.GetDirectoryName(moved);
             f.Check("tglUpdate", true);
             f.Press("btnApply");
         }, f =>
         {
+            FolderBrowserDialog fbd = f.Get<FolderBrowserDialog>("owner");
+            fbd.SelectedPath = Harness.Dir;
+            typeof(FolderBrowserDialog).GetMethod("OnClickOKButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(fbd, new object[] { null, EventArgs.Empty });
+        }, f =>
+        {
+            Assert.True(List(f).Enabled);
             Assert.Equal("OK", Status(f, moved));
             Assert.Equal("Text, 2 paragraphs", List(f).SelectedItems[0].SubItems[1].Text);
             f.Press("btnDelete");

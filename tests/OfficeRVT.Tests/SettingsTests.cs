@@ -55,15 +55,16 @@ public class SettingsTests
         var data = Harness.NewDoc();
         Harness.Run(new SettingsCmd(), data, "", f => f.Press("btnDefine"), f =>
         {
+            f.Get<DataGridView>("gridScale").TypeInCell(0, 0, "Unnamed Scale x");
             f.Press("btnAdd");
             f.Press("btnDown");
-            Assert.Equal(new[] { "Unnamed Scale", "Unnamed Scale 2", "2 Points" }, f.Get<System.ComponentModel.BindingList<ScaleItem>>("m_scales").Select(s => s.str_name));
+            Assert.Equal(new[] { "Unnamed Scale x", "Unnamed Scale 2", "2 Points" }, f.Get<System.ComponentModel.BindingList<ScaleItem>>("m_scales").Select(s => s.str_name));
             f.Press("btnRemove");
             f.Get<DataGridView>("gridScale").TypeInCell(0, 0, " ");
             f.Press("btnOK");
         }, f =>
         {
-            Assert.Equal(new[] { "Unnamed Scale", "2 Points" }, f.Get<ComboBox>("optScale").Items.Cast<string>());
+            Assert.Equal(new[] { "Unnamed Scale x", "2 Points" }, f.Get<ComboBox>("optScale").Items.Cast<string>());
             f.Get<ComboBox>("optScale").SelectedIndex = 1;
             f.Press("btnOK");
         });

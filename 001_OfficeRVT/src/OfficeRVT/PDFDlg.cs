@@ -143,8 +143,8 @@ namespace OfficeRVT
             // Check to see if the string is too big
             Size size = TextRenderer.MeasureText(stringToDisplay, font, maxSize, flags);
 
-            // Return the now correctly sized string
-            return stringToDisplay;
+            // Return the now correctly sized string, which ends at the terminator that ModifyString writes
+            return stringToDisplay.Split('\0')[0];
             }
 
         /// <summary>

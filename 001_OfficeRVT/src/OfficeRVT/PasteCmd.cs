@@ -69,31 +69,33 @@ namespace OfficeRVT
 
             Transaction t = null;
             TextNote note = null;
-            t = new Transaction(doc, "Test Performance");
-            // One transaction wraps all 2000 notes, so they are committed together and undo as one
-            // step.
-            t.Start();
-
-            for (int i = 0; i < 2000; ++i)
+            using (t = new Transaction(doc, "Test Performance"))
                 {
-                // Each note sits 0.03 feet below the previous one, so note 100 lands 3 feet under
-                // the origin.
-                XYZ vec = new XYZ(origin.X, origin.Y - ( i ) * 0.03, origin.Z);
-                XYZ vec2 = new XYZ (0,- ( i ) * 0.03, 0);
+                // One transaction wraps all 2000 notes, so they are committed together and undo as one
+                // step.
+                t.Start();
 
-                TextNoteOptions opts = new TextNoteOptions(textTypeId);
-                opts.HorizontalAlignment = HorizontalTextAlignment.Left;
-
-                string text = "test test test test test";
-
-                if ( i >= 0)
-                    note = TextNote.Create(doc, ((Element)doc.ActiveView).Id, vec, text, opts);
-                else
+                for (int i = 0; i < 2000; ++i)
                     {
-                    ICollection<ElementId> ids = ElementTransformUtils.CopyElement(doc, note.Id, vec2);
+                    // Each note sits 0.03 feet below the previous one, so note 100 lands 3 feet under
+                    // the origin.
+                    XYZ vec = new XYZ(origin.X, origin.Y - ( i ) * 0.03, origin.Z);
+                    XYZ vec2 = new XYZ (0,- ( i ) * 0.03, 0);
+
+                    TextNoteOptions opts = new TextNoteOptions(textTypeId);
+                    opts.HorizontalAlignment = HorizontalTextAlignment.Left;
+
+                    string text = "test test test test test";
+
+                    if ( i >= 0)
+                        note = TextNote.Create(doc, ((Element)doc.ActiveView).Id, vec, text, opts);
+                    else
+                        {
+                        ICollection<ElementId> ids = ElementTransformUtils.CopyElement(doc, note.Id, vec2);
+                        }
                     }
+                t.Commit();
                 }
-            t.Commit();
             }
         }
 

@@ -183,13 +183,15 @@ namespace OfficeRVT
             }
 
         /// <summary>
-        /// Opens a folder browser that starts at the folder typed in the current-path box.
+        /// Fills the current-path box from a folder browser that starts at the folder typed in it.
         /// </summary>
         private void btnFrom_Click(object sender, EventArgs e)
             {
             FolderBrowserDialog fbd = new FolderBrowserDialog();
             fbd.SelectedPath = this.txtFrom.Text;
-            fbd.ShowDialog();
+            if (fbd.ShowDialog() == DialogResult.OK)
+                this.txtFrom.Text = fbd.SelectedPath;
+            fbd.Dispose();
             }
 
         /// <summary>
@@ -201,6 +203,7 @@ namespace OfficeRVT
             fbd.SelectedPath = this.txtTo.Text;
             if (fbd.ShowDialog() == DialogResult.OK)
                 this.txtTo.Text = fbd.SelectedPath;
+            fbd.Dispose();
             }
 
         public string str_newPath

@@ -110,9 +110,10 @@ namespace OfficeRVT
                     i = 2;
                 if (words.Length < 3)
                     continue;
-                // A third word that is not an integer makes Convert.ToInt32 throw a
-                // FormatException.
-                Int32 k = System.Convert.ToInt32(words[2]);
+                // A third word that is not an integer is skipped.
+                Int32 k;
+                if (!Int32.TryParse(words[2], out k))
+                    continue;
                 if (k >= i)
                     i = k + 1;
                 }
@@ -169,10 +170,12 @@ namespace OfficeRVT
             {
             DataGridView grid = sender as DataGridView;
             // Only columns after the first are checked; an editing box holding "2 Points" becomes
-            // read-only so that text can't be typed over.
+            // read-only so that text can't be typed over. A reused box is made editable first.
+            var box = e.Control as TextBox;
+            if (box != null)
+                box.ReadOnly = false;
             if (grid.CurrentCell.ColumnIndex > 0)
                 {
-                var box = e.Control as TextBox;
                 if (box != null && box.Text == "2 Points")
                     {
                     box.ReadOnly = true;

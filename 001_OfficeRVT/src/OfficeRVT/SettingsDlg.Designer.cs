@@ -378,6 +378,7 @@ namespace OfficeRVT
             // the user may have chosen a different scale.
             //
             i_currRow = scales_dlg.i_currRow;
+            scales_dlg.Dispose();
             optScale.Items.Clear();
             foreach (ScaleItem item in m_scales) {
                 optScale.Items.Add(item.str_name);

@@ -674,7 +674,7 @@ namespace ScheduleCreation
       if (cell1.bgColor == null && cell2.bgColor == null)
         flag = true;
       else
-        flag = cell1.bgColor != null && cell2.bgColor != null && Math.Abs(cell1.bgColor.Red * cell1.bgColor.Red + cell1.bgColor.Blue * cell1.bgColor.Blue + cell1.bgColor.Green * cell1.bgColor.Green - (cell2.bgColor.Red * cell2.bgColor.Red + cell2.bgColor.Blue * cell2.bgColor.Blue + cell2.bgColor.Green * cell2.bgColor.Green)) < 100.0;
+        flag = cell1.bgColor != null && cell2.bgColor != null && (cell1.bgColor.Red - cell2.bgColor.Red) * (cell1.bgColor.Red - cell2.bgColor.Red) + (cell1.bgColor.Blue - cell2.bgColor.Blue) * (cell1.bgColor.Blue - cell2.bgColor.Blue) + (cell1.bgColor.Green - cell2.bgColor.Green) * (cell1.bgColor.Green - cell2.bgColor.Green) < 100.0;
       return flag;
     }
 
@@ -840,7 +840,7 @@ namespace ScheduleCreation
     {
       s_schedulesDataTable.Clear();
       s_scheduleIds.Clear();
-      s_scheduleData.Rows.Clear();
+      s_scheduleData?.Rows.Clear();
       s_scheduleHeaderData.Rows.Clear();
       scheduleId = ElementId.InvalidElementId;
     }
