@@ -76,12 +76,12 @@ namespace OfficeRVT
             }
 
 
-        protected override void Dispose(bool buggerThis)
+        protected override void Dispose(bool disposing)
             {
             // The finally block makes base.Dispose run even when disposing components throws.
             try
                 {
-                if (buggerThis == true)
+                if (disposing == true)
                     {
                     // Release the files held by components resources
                     if (components != null)
@@ -92,7 +92,7 @@ namespace OfficeRVT
                 }
             finally
                 {
-                base.Dispose(buggerThis);
+                base.Dispose(disposing);
                 }
             }
 

@@ -40,11 +40,11 @@ namespace OfficeRVT
                 }
             }
 
-        protected override void Dispose(bool buggerThis)
+        protected override void Dispose(bool disposing)
             {
             try
                 {
-                if (buggerThis == true)
+                if (disposing == true)
                     {
                     // Release the files held by components resources
                     if (components != null)
@@ -55,7 +55,7 @@ namespace OfficeRVT
                 }
             finally
                 {
-                base.Dispose(buggerThis);
+                base.Dispose(disposing);
                 }
             }
 
@@ -154,7 +154,7 @@ namespace OfficeRVT
             // 
             this.tglUpdate.AutoSize = true;
             this.tglUpdate.Location = new System.Drawing.Point(72, 65);
-            this.tglUpdate.Name = "tgkUpdate";
+            this.tglUpdate.Name = "tglUpdate";
             this.tglUpdate.Size = new System.Drawing.Size(195, 17);
             this.tglUpdate.TabIndex = 8;
             this.tglUpdate.Text = "Update pastes when changing path";

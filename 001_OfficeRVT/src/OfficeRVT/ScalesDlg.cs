@@ -56,11 +56,11 @@ namespace OfficeRVT
                 }
             }
 
-        protected override void Dispose(bool buggerThis)
+        protected override void Dispose(bool disposing)
             {
             try
                 {
-                if (buggerThis == true)
+                if (disposing == true)
                     {
                     // Release the files held by components resources
                     if (components != null)
@@ -71,7 +71,7 @@ namespace OfficeRVT
                 }
             finally
                 {
-                base.Dispose(buggerThis);
+                base.Dispose(disposing);
                 }
             }
 
