@@ -56,23 +56,17 @@ namespace OfficeRVT
     {
       if (this.progressBar.Value < this.progressBar.Maximum)
       {
-        int value = this.progressBar.Value;
-        int num2 = value + 1;
-        this.progressBar.Value = num2;
+        ++this.progressBar.Value;
       }
       Application.DoEvents();
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
     }
 
     private void DisposeComponents()
     {
       if (this.components != null)
-      {
-        IDisposable local = (IDisposable) this.components;
-        if (local != null)
-          local.Dispose();
-      }
-      GC.KeepAlive((object) this);
+        this.components.Dispose();
+      GC.KeepAlive(this);
     }
 
     private void btnCancel_Click(object sender, EventArgs e)
@@ -168,7 +162,7 @@ public class ScaleItem
     this.b_useWidth = other.b_useWidth;
     this.b_useColSpacing = other.b_useColSpacing;
     this.str_scale = !this.b_useMap ? Convert.ToString(this.d_scaleY) : "See Map";
-    this.textSizeMap = new Dictionary<double, double>((IDictionary<double, double>) other.textSizeMap);
+    this.textSizeMap = new Dictionary<double, double>(other.textSizeMap);
   }
 
   public void ResetToDefaults([MarshalAs(UnmanagedType.U1)] bool b_metric)
@@ -209,86 +203,58 @@ public class ScaleItem
       this.textSizeMap.Add(16.0, 0.1875);
       this.textSizeMap.Add(18.0, 0.1875);
     }
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
   public void FromCurrMap()
   {
-    this.textSizeMap = new Dictionary<double, double>((IDictionary<double, double>) PeltaviaUtils.currMap);
+    this.textSizeMap = new Dictionary<double, double>(PeltaviaUtils.currMap);
   }
 
   public void ToCurrMap()
   {
-    PeltaviaUtils.currMap = new Dictionary<double, double>((IDictionary<double, double>) this.textSizeMap);
+    PeltaviaUtils.currMap = new Dictionary<double, double>(this.textSizeMap);
   }
 
   public string str_name
   {
-    get
-    {
-      string str = this._name;
-      return str;
-    }
+    get => this._name;
     set => this._name = value;
   }
 
   public string str_scale
   {
-    get
-    {
-      string str = this._scale;
-      return str;
-    }
+    get => this._scale;
     set => this._scale = value;
   }
 
   public double d_scaleY
   {
-    get
-    {
-      double num = this._scaleY;
-      return num;
-    }
+    get => this._scaleY;
     set => this._scaleY = value;
   }
 
   public double d_paddingX
   {
-    get
-    {
-      double num = this._paddingX;
-      return num;
-    }
+    get => this._paddingX;
     set => this._paddingX = value;
   }
 
   public double d_paddingY
   {
-    get
-    {
-      double num = this._paddingY;
-      return num;
-    }
+    get => this._paddingY;
     set => this._paddingY = value;
   }
 
   public double d_width
   {
-    get
-    {
-      double num = this._width;
-      return num;
-    }
+    get => this._width;
     set => this._width = value;
   }
 
   public double d_colSpacing
   {
-    get
-    {
-      double num = this._colSpacing;
-      return num;
-    }
+    get => this._colSpacing;
     set => this._colSpacing = value;
   }
 }
@@ -320,13 +286,13 @@ public class PeltaviaUtils
   public static View CurrView;
   public static OfficeRVT.ProgressDlg ProgressDlg;
   public static string CurrTNTName = null;
-  public static ElementId CurrTNTId = (ElementId) null;
-  public static ElementId SmallTNTId = (ElementId) null;
-  public static ElementId NormalTNTId = (ElementId) null;
-  public static ElementId HeaderTNTId = (ElementId) null;
+  public static ElementId CurrTNTId = null;
+  public static ElementId SmallTNTId = null;
+  public static ElementId NormalTNTId = null;
+  public static ElementId HeaderTNTId = null;
   public static IntPtr RevitHandle = IntPtr.Zero;
-  public static LinkItem currLink = (LinkItem) null;
-  public static Element currElem = (Element) null;
+  public static LinkItem currLink = null;
+  public static Element currElem = null;
   public static Dictionary<double, double> currMap = new Dictionary<double, double>();
   public static List<ElementId> line_ids = new List<ElementId>();
   public static List<ElementId> text_ids = new List<ElementId>();
@@ -339,14 +305,13 @@ public class PeltaviaUtils
     PeltaviaUtils.line_ids.Clear();
     PeltaviaUtils.text_ids.Clear();
     PeltaviaUtils.group_ids.Clear();
-    PeltaviaUtils.CurrTNTName = (string) null;
-    PeltaviaUtils.CurrTNTId = (ElementId) null;
+    PeltaviaUtils.CurrTNTName = null;
+    PeltaviaUtils.CurrTNTId = null;
   }
 
   public static long GetID(ElementId id)
   {
-    long num = id.Value;
-    return num;
+    return id.Value;
   }
 
   public static void AddLine(ElementId id) => PeltaviaUtils.line_ids.Add(id);
@@ -410,18 +375,14 @@ public class PeltaviaUtils
           return current;
       }
     }
-    return (ScaleItem) null;
+    return null;
   }
 
   public static unsafe void HelpContents()
   {
-    string codeBase = Assembly.GetExecutingAssembly().CodeBase;
-    UriBuilder uriBuilder = new UriBuilder(codeBase);
-    string path2 = Uri.UnescapeDataString(uriBuilder.Path);
-    string path1 = Path.GetDirectoryName(path2);
-    string path = path1 + "\\officeRV.pdf";
-    IntPtr num = Marshal.StringToHGlobalAnsi(path);
-    sbyte* ptr = (sbyte*) num.ToPointer();
+    UriBuilder uriBuilder = new UriBuilder(Assembly.GetExecutingAssembly().CodeBase);
+    string path = Path.GetDirectoryName(Uri.UnescapeDataString(uriBuilder.Path)) + "\\officeRV.pdf";
+    sbyte* ptr = (sbyte*) Marshal.StringToHGlobalAnsi(path).ToPointer();
     Module1.j_OSOpenFile(ptr);
     Marshal.FreeHGlobal((IntPtr) (void*) ptr);
   }
@@ -432,7 +393,7 @@ public class PeltaviaUtils
     sbyte* numPtr;
     bool flag1;
     bool flag2 = false;
-    if (str == (string) null)
+    if (str == null)
     {
       flag1 = false;
     }
@@ -480,20 +441,18 @@ namespace OfficeRVT
 
     public static implicit operator string(FmtString s)
     {
-      string str = s._str;
-      return str;
+      return s._str;
     }
 
     public string Str()
     {
-      string str = this._str;
-      return str;
+      return this._str;
     }
 
     public void AddString(string str)
     {
       this._str = this._str + str;
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
     }
 
     public int AddString(int j_style, string str)
@@ -550,9 +509,8 @@ namespace OfficeRVT
     public int Length()
     {
       int length = this._str.Length;
-      GC.KeepAlive((object) this);
-      int val1 = length;
-      return val1;
+      GC.KeepAlive(this);
+      return length;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -574,7 +532,7 @@ namespace OfficeRVT
     public bool IsEmpty()
     {
       bool flag = string.IsNullOrWhiteSpace(this._str);
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
       return flag;
     }
   }
@@ -584,7 +542,7 @@ namespace ScheduleCreation
 {
   public class FontInfo
   {
-    public string typeName = (string) null;
+    public string typeName = null;
     public double charHeight = 0.0;
     public int family = 0;
     public int pitch = 0;
@@ -607,21 +565,13 @@ namespace ScheduleCreation
 
     public int RowCount
     {
-      get
-      {
-        int rowCount = this._rowCount;
-        return rowCount;
-      }
+      get => this._rowCount;
       set => this._rowCount = value;
     }
 
     public int ColumnCount
     {
-      get
-      {
-        int columnCount = this._columnCount;
-        return columnCount;
-      }
+      get => this._columnCount;
       set => this._columnCount = value;
     }
   }
@@ -633,8 +583,8 @@ namespace ScheduleCreation
 
   public class CellData
   {
-    public Color bgColor = (Color) null;
-    public Color txtColor = (Color) null;
+    public Color bgColor = null;
+    public Color txtColor = null;
     public string value = string.Empty;
     public int verticalAlignment = 1;
     public int wordWrap = 0;
@@ -670,23 +620,19 @@ namespace ScheduleCreation
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool CompareBackground(CellData cell1, CellData cell2)
     {
-      bool flag;
       if (cell1.bgColor == null && cell2.bgColor == null)
-        flag = true;
-      else
-        flag = cell1.bgColor != null && cell2.bgColor != null && (cell1.bgColor.Red - cell2.bgColor.Red) * (cell1.bgColor.Red - cell2.bgColor.Red) + (cell1.bgColor.Blue - cell2.bgColor.Blue) * (cell1.bgColor.Blue - cell2.bgColor.Blue) + (cell1.bgColor.Green - cell2.bgColor.Green) * (cell1.bgColor.Green - cell2.bgColor.Green) < 100.0;
-      return flag;
+        return true;
+      return cell1.bgColor != null && cell2.bgColor != null && (cell1.bgColor.Red - cell2.bgColor.Red) * (cell1.bgColor.Red - cell2.bgColor.Red) + (cell1.bgColor.Blue - cell2.bgColor.Blue) * (cell1.bgColor.Blue - cell2.bgColor.Blue) + (cell1.bgColor.Green - cell2.bgColor.Green) * (cell1.bgColor.Green - cell2.bgColor.Green) < 100.0;
     }
 
     public static void SetCellBorderStyle(Document doc, CellData cellData, int i_brdr, TableCellStyle tcs)
     {
-      Category category = (Category)null;
       for (int index = 0; index < cellData.borders.Count; ++index)
       {
         if (i_brdr == -1 || index == i_brdr)
         {
           borderInfo border = cellData.borders[index];
-          category = PeltaviaLineStyle.GetLineStyle(doc, border.type, border.width);
+          Category category = PeltaviaLineStyle.GetLineStyle(doc, border.type, border.width);
           if (category != null)
           {
             switch (index)
@@ -718,7 +664,7 @@ namespace ScheduleCreation
         num1 = -90;
       else if (num1 == -4171)
         num1 = 90;
-      tcs.TextOrientation = Convert.ToInt32(num1 * 10);
+      tcs.TextOrientation = num1 * 10;
       if (cellData.fontInfo.typeName != null)
         tcs.FontName = cellData.fontInfo.typeName;
       tcs.IsFontBold = cellData.bold == 1;
@@ -727,8 +673,7 @@ namespace ScheduleCreation
       if (cellData.fontInfo.charHeight > 0.0)
       {
         tcs.TextSize = cellData.fontInfo.charHeight;
-        double textSize = tcs.TextSize;
-        Debug.Print("tcs->TextSize: " + textSize.ToString());
+        Debug.Print("tcs->TextSize: " + tcs.TextSize.ToString());
       }
       switch (cellData.horizontalAlignment)
       {
@@ -786,17 +731,16 @@ namespace ScheduleCreation
         tcs.BackgroundColor = cellData.bgColor;
       if (cellData.txtColor != null)
         tcs.TextColor = cellData.txtColor;
-      int num2 = 0;
-      return num2;
+      return 0;
     }
 
     public static int CreateSchedule(Document doc, int i_col, string name, ElementId template_id)
     {
       widths.Clear();
-      s_scheduleData = s_schedulesDataTable[(object) i_col] as ScheduleData;
+      s_scheduleData = s_schedulesDataTable[i_col] as ScheduleData;
       if (s_scheduleData == null)
         return 0;
-      s_scheduleData.Rows.InsertRange(0, (IEnumerable<RowData>) s_scheduleHeaderData.Rows);
+      s_scheduleData.Rows.InsertRange(0, s_scheduleHeaderData.Rows);
       int count = s_scheduleData.Rows.Count;
       if (count <= 0)
         return -1;
@@ -832,8 +776,7 @@ namespace ScheduleCreation
         }
       }
       widths.Sort();
-      int count = widths.Count;
-      return count;
+      return widths.Count;
     }
 
     public static void Clear()
