@@ -102,31 +102,31 @@ namespace BIM360
             }
             catch (DesktopConnectorNotInstalledException e)
             {
-                LogPrintf1("BIM360 NotInstalled Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 NotInstalled Exception = " + e.HResult);
                 return BIMStatus.NotInstalled;
             }
             catch (DesktopConnectorNotRunningException e)
             {
-                LogPrintf1("BIM360 NotRunning Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 NotRunning Exception = " + e.HResult);
                 return BIMStatus.NotRunning;
             }
             catch (DesktopConnectorRequiresUpdateException e)
             {
-                LogPrintf1("BIM360 RequiresUpdate Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 RequiresUpdate Exception = " + e.HResult);
                 return BIMStatus.NeedsUpdate;
             }
             catch (DesktopConnectorApiRequiresUpdateException e)
             {
-                LogPrintf1("BIM360 ApiRequiresUpdate Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 ApiRequiresUpdate Exception = " + e.HResult);
                 return BIMStatus.NeedsUpdate;
             }
             catch (HttpException e) 
             {
-                LogPrintf1("BIM360 Http Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 Http Exception = " + e.HResult);
             }
             catch (Exception e) 
             {
-                LogPrintf1("BIM360 Unknown Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 Unknown Exception = " + e.HResult);
                 return BIMStatus.Unknown;
             }
 
@@ -167,31 +167,31 @@ namespace BIM360
             }
             catch (DesktopConnectorNotInstalledException e)
             {
-                LogPrintf1("BIM360 NotInstalled Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 NotInstalled Exception = " + e.HResult);
                 return BIMStatus.NotInstalled;
             }
             catch (DesktopConnectorNotRunningException e)
             {
-                LogPrintf1("BIM360 NotRunning Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 NotRunning Exception = " + e.HResult);
                 return BIMStatus.NotRunning;
             }
             catch (DesktopConnectorRequiresUpdateException e)
             {
-                LogPrintf1("BIM360 RequiresUpdate Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 RequiresUpdate Exception = " + e.HResult);
                 return BIMStatus.NeedsUpdate;
             }
             catch (DesktopConnectorApiRequiresUpdateException e)
             {
-                LogPrintf1("BIM360 ApiRequiresUpdate Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 ApiRequiresUpdate Exception = " + e.HResult);
                 return BIMStatus.NeedsUpdate;
             }
             catch (HttpException e)
             {
-                LogPrintf1("BIM360 Http Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 Http Exception = " + e.HResult);
             }
             catch (Exception e)
             {
-                LogPrintf1("BIM360 Unknown Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 Unknown Exception = " + e.HResult);
                 return BIMStatus.Unknown;
             }
 
@@ -245,7 +245,7 @@ namespace BIM360
                 LockStatus lock_status = res.Status.First();
                 if (lock_status.Exception != null)
                 {
-                    LogPrintf1("BIM360 GetLockStatus Exception = " + (int)lock_status.Exception.HResult);
+                    LogPrintf1("BIM360 GetLockStatus Exception = " + lock_status.Exception.HResult);
 
                     if (lock_status.State == LockState.Error)
                     {
@@ -271,31 +271,31 @@ namespace BIM360
             }
             catch (DesktopConnectorNotInstalledException e)
             {
-                LogPrintf1("BIM360 NotInstalled Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 NotInstalled Exception = " + e.HResult);
                 return BIMStatus.NotInstalled;
             }
             catch (DesktopConnectorNotRunningException e)
             {
-                LogPrintf1("BIM360 NotRunning Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 NotRunning Exception = " + e.HResult);
                 return BIMStatus.NotRunning;
             }
             catch (DesktopConnectorRequiresUpdateException e)
             {
-                LogPrintf1("BIM360 RequiresUpdate Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 RequiresUpdate Exception = " + e.HResult);
                 return BIMStatus.NeedsUpdate;
             }
             catch (DesktopConnectorApiRequiresUpdateException e)
             {
-                LogPrintf1("BIM360 ApiRequiresUpdate Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 ApiRequiresUpdate Exception = " + e.HResult);
                 return BIMStatus.NeedsUpdate;
             }
             catch (HttpException e)
             {
-                LogPrintf1("BIM360 Http Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 Http Exception = " + e.HResult);
             }
             catch (Exception e)
             {
-                LogPrintf1("BIM360 Unknown Exception = " + (int)e.HResult);
+                LogPrintf1("BIM360 Unknown Exception = " + e.HResult);
                 return BIMStatus.Unknown;
             }
 

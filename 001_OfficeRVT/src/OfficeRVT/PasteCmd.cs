@@ -88,7 +88,7 @@ namespace OfficeRVT
                     string text = "test test test test test";
 
                     if ( i >= 0)
-                        note = TextNote.Create(doc, ((Element)doc.ActiveView).Id, vec, text, opts);
+                        note = TextNote.Create(doc, doc.ActiveView.Id, vec, text, opts);
                     else
                         {
                         ICollection<ElementId> ids = ElementTransformUtils.CopyElement(doc, note.Id, vec2);
