@@ -390,24 +390,13 @@ public class PeltaviaUtils
   [return: MarshalAs(UnmanagedType.U1)]
   public static unsafe bool StringToChar(sbyte* pc_string, string str)
   {
-    sbyte* numPtr;
-    bool flag1;
-    bool flag2 = false;
     if (str == null)
-    {
-      flag1 = false;
-    }
-    else
-    {
-      IntPtr num = Marshal.StringToHGlobalAnsi(str);
-      numPtr = (sbyte*) num.ToPointer();
-      if (Module1.strcmpi(numPtr, pc_string) != 0)
-        flag2 = true;
-      Module1.strcpy(pc_string, numPtr);
-      Marshal.FreeHGlobal((IntPtr) (void*) numPtr);
-      flag1 = flag2;
-    }
-    return flag1;
+      return false;
+    sbyte* numPtr = (sbyte*) Marshal.StringToHGlobalAnsi(str).ToPointer();
+    bool flag = Module1.strcmpi(numPtr, pc_string) != 0;
+    Module1.strcpy(pc_string, numPtr);
+    Marshal.FreeHGlobal((IntPtr) (void*) numPtr);
+    return flag;
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
